@@ -32,3 +32,7 @@ public class EnemyConfig
 	public EnemyConfigData[] config;
 }
 #pragma warning restore 618
+
+public enum EnemyType
+{
+}

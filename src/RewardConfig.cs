@@ -11,3 +11,8 @@ public class RewardConfig
 	public CReward[] configData;
 }
 #pragma warning restore 618
+
+[System.Serializable]
+public class CReward
+{
+}

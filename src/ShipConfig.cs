@@ -23,3 +23,9 @@ public class ShipConfig
 	}
 }
 #pragma warning restore 618
+
+[System.Serializable]
+public class ShipConfigData
+{
+	public int id;
+}

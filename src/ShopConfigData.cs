@@ -18,3 +18,32 @@ public class ShopConfigData
 	}
 }
 #pragma warning restore 618
+
+[System.Serializable]
+public class ShopPack
+{
+	public string product;
+	public ShopIAPItem detail;
+}
+
+[System.Serializable]
+public class ShopIAPItem
+{
+	public string type;
+	public string productname;
+	public string price;
+	public int fish;
+	public int coins;
+	public int cookies;
+	public int ship;
+	public int level;
+	public WeaponType cat;
+
+	public System.Collections.Hashtable GetProduct()
+	{
+		return new System.Collections.Hashtable{
+			{"type",type}, {"productname",productname}, {"price",price}, {"fish",fish}, {"coins",coins},
+			{"cookies",cookies}, {"ship",ship}, {"level",level}, {"cat",cat}
+		};
+	}
+}

@@ -26,3 +26,25 @@ public class CatConfigData{
 	}
 	
 }
+
+public enum WeaponType {
+}
+
+[Serializable]
+public class LevelupCost {
+}
+
+[Serializable]
+public class Weapon {
+	public WeaponType type;
+	public CatLevelup[] levelup;
+	public int weight;
+	
+	public int GetLevel(){
+		return Database.Instance().player.catLevels[(int)type];
+	}
+	
+	public void LevelupMax(){
+		Database.Instance().player.catLevels[(int)type] = WeaponManager.Instance().catMaxLevel;
+	}
+}

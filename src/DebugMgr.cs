@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class DebugMgr {
+	public static void Log(object _message){
+		Debug.Log(_message);
+	}
+}

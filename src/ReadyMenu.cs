@@ -1,0 +1,3 @@
+public class ReadyMenu : Menu {
+	public Menu discountPanel;
+}

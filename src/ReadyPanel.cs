@@ -1,0 +1,3 @@
+public class ReadyPanel : Menu {
+	public Menu mapPanel;
+}

@@ -1,0 +1,3 @@
+public class ResultMenu : Menu {
+	public Menu newbiePanel;
+}

@@ -1,0 +1,3 @@
+public class ShipsMenu : Menu {
+	public ShipBoard shipBoard;
+}

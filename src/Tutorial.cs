@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Tutorial : MonoBehaviour {
+	public TutorialStage stage;
+	
+	public void NextStage(){
+		stage++;
+	}
+}
