@@ -438,13 +438,14 @@ public class ShopManager : MonoBehaviour {
 		if(_transaction==null){
 			yield break;
 		}
+		_transaction.requestCount++;
 		string language = null;
 		if(object.Equals(_transaction.detail.GetProduct()["type"],"iapfish")){
 					language = Language.Get("BuySucessTip","Tip");
 					string extraMessage = Language.Get("fish","Menu");
 					if(_transaction.state == TransactionState.Todo){
 							Debug.Log("pay success");
-							Stats.Analytics.LogPurchaseSuccess((string)curTransaction.detail.GetProduct()["productname"],price,"USD");
+							Stats.Analytics.LogPurchaseSuccess((string)_transaction.detail.GetProduct()["productname"],price,"USD");
 							
 							Database.Instance().AddFish(_transaction.fish);
 							am.PlaySound(am.upgradeClip);
