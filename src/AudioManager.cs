@@ -14,7 +14,7 @@ public class AudioManager : MonoBehaviour {
 	}
 	
 	public void PlaySFX(AudioClip _clip){
-		GetComponent<AudioSource>().PlayOneShot(_clip);
+		PlaySound(_clip);
 	}
 	
 	public void PlaySound(AudioClip _clip){
