@@ -8,6 +8,7 @@ public static class Program {
 		if (args.Length > 0 && args[0] == "offline")
 			Application.internetReachability = NetworkReachability.NotReachable;
 		Scene.Build();
+		StaminaManager.Instance().showDebug = Array.IndexOf(args, "debug") >= 0;
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
 			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);

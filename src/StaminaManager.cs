@@ -129,10 +129,10 @@ public class StaminaManager : MonoBehaviour {
 		
 		
 		
-		if(Input.GetKeyDown(KeyCode.L)){
+		if(showDebug && Input.GetKeyDown(KeyCode.L)){
 			DecreaseStamina();
 		}
-		if(Input.GetKeyDown(KeyCode.K)){
+		if(showDebug && Input.GetKeyDown(KeyCode.K)){
 			Database.Instance().AddStamina(1);		//for debug porpose
 		}
 		

@@ -105,6 +105,9 @@ public class GameTests : IDisposable {
 		P.nextRechargeTime = due;
 		Engine.Frame(0.1f);
 		Assert.Equal((5, due), (P.stamina, P.nextRechargeTime));
+		Engine.Frame(0.1f, KeyCode.K);
+		Assert.Equal(5, P.stamina);
+		stamina.showDebug = true;
 		Engine.Frame(0.1f, KeyCode.L);
 		Assert.Equal(4, P.stamina);
 		Engine.Frame(0.1f, KeyCode.K);
