@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class Program {
 	public static void Main(string[] args) {
-		if (args.Length > 0 && args[0] == "offline")
+		if (Array.IndexOf(args, "offline") >= 0)
 			Application.internetReachability = NetworkReachability.NotReachable;
 		Scene.Build();
 		StaminaManager.Instance().showDebug = Array.IndexOf(args, "debug") >= 0;
