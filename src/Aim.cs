@@ -21,15 +21,11 @@ public class Aim : MonoBehaviour
         circle.SetActive(true);
 
         // Starts the reticle at twice its size, with y copied from x, so the tween below shrinks
-        // it to 1 in half a second; Vector3 is a struct, so each edit is assigned back.
-        int size = 2;
-        Vector3 a = circle.transform.localScale;
-        a.x = size;
-        circle.transform.localScale = a;
-        float b = circle.transform.localScale.x;
-        Vector3 c = circle.transform.localScale;
-        c.y = b;
-        circle.transform.localScale = c;
+        // it to 1 in half a second; Vector3 is a struct, so the edit is assigned back.
+        Vector3 scale = circle.transform.localScale;
+        scale.x = 2;
+        scale.y = scale.x;
+        circle.transform.localScale = scale;
         iTween.ScaleTo(circle, iTween.Hash("x", 1, "y", 1, "islocal", true, "time", 0.5f));
 
         //Lock on sound, based on a target being assigned
