@@ -28,22 +28,19 @@ public class StaminaManager : MonoBehaviour {
 
 	public void OnApplicationPause(bool paused)
 	{
-		bool b = true;
-		
 		//if app is on pause and player stamina is not full notification messeged from the OS set
 		if (Database.Instance().player.GetStamina() < maxStamina)
 		{
-			if (paused == b)
+			if (paused)
 			{
 				int PushTimes = PlayerPrefs.GetInt("PushTimes",0);
-				DateTime nextNot;
 				TimeSpan remindTimeInterval = new TimeSpan(0,0,(int)GetFullRechargeDuration());
-				nextNot = DateTime.Now + remindTimeInterval;
+				DateTime nextNotification = DateTime.Now + remindTimeInterval;
 				string message = null;
-					if (nextNot.Hour < 22 && nextNot.Hour > 7)
+					if (nextNotification.Hour < 22 && nextNotification.Hour > 7)
 					{
 						message = Language.Get("Notification_StaminaRecharge", "Share");
-						UnityiOSUtility.SetNotifyAlarm(message, (double)GetFullRechargeDuration());
+						UnityiOSUtility.SetNotifyAlarm(message, GetFullRechargeDuration());
 						PushTimes++;
 					}
 				PlayerPrefs.SetInt("PushTimes",PushTimes);
@@ -53,8 +50,8 @@ public class StaminaManager : MonoBehaviour {
 				if(DateTime.Now.Hour<22)
 					if(DateTime.Now.Hour>7)
 				{ 
-					UnityiOSUtility.SetNotifyAlarm(message, (double)Convert.ToInt32(60*60*24*7));  //1 week
-					UnityiOSUtility.SetNotifyAlarm(message, (double)Convert.ToInt32(60*60*24*30)); //1 month
+					UnityiOSUtility.SetNotifyAlarm(message, 60*60*24*7);  //1 week
+					UnityiOSUtility.SetNotifyAlarm(message, 60*60*24*30); //1 month
 				}
 					
 					
