@@ -261,10 +261,9 @@ public class ShopManager : MonoBehaviour {
 		
 		try
 		{
-			double _price = price;
 			int _quantity = 0;
 			string _productName = (string)curTransaction.detail.GetProduct()["productname"];
-			Stats.Analytics.iap(_price,_quantity,_productName,1,price);
+			Stats.Analytics.iap(price,_quantity,_productName,1,price);
 			Debug.Log(curTransaction.detail.GetProduct()["productname"]);
 
 			DataAnalytics.Instance().AddEvent(new Boo.Lang.Hash{
@@ -453,11 +452,10 @@ public class ShopManager : MonoBehaviour {
 
 							
 							float.TryParse((string)_transaction.detail.GetProduct()["price"],out price);
-							double _price = price;
 							int _quantity = 0;
 							string _productName = (string)_transaction.detail.GetProduct()["productname"];
 							int _fish = (int)_transaction.detail.GetProduct()["fish"];
-							Stats.Analytics.iap(_price,_quantity,_productName,_fish,price);
+							Stats.Analytics.iap(price,_quantity,_productName,_fish,price);
 							
 							DataAnalytics.Instance().AddEvent(new Boo.Lang.Hash{
 								{"Event","IAPItem"},
